@@ -74,7 +74,7 @@ public class ButtonsManager : MonoBehaviour {
 		
 		if (Input.touchCount > 0) {
 			for (int i = 0; i < Input.touchCount; i++) {
-				Touch thisTouch = Input.GetTouch(0);
+				Touch thisTouch = Input.GetTouch(i);
 				Ray ray = cam.ScreenPointToRay(thisTouch.position);
 				// 1 << layer builds a mask holding only the "UI" layer, so taps on the world are
 				// ignored.

@@ -34,7 +34,7 @@ public class InputManager : MonoBehaviour
 	void Update () {
 		if (Input.touchCount > 0) {
 			for (int i = 0; i < Input.touchCount; i++) {
-				Touch thisTouch = Input.GetTouch(0);
+				Touch thisTouch = Input.GetTouch(i);
 				Ray ray = cam.ScreenPointToRay(thisTouch.position);
 				if (Physics.Raycast (ray, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("UI"))) {
 					// Touch acts on the Began frame only. The mouse acts on every frame the button
