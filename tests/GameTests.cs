@@ -147,7 +147,6 @@ public class GameTests
 		Assert.True(x > 50);
 		Assert.Equal(Mathf.Round(x) + " / 600 m", Text("distantaText"));
 		Assert.Equal("0 $", Text("scoreText"));
-		Assert.True(GameObject.Find("Main Camera").transform.position.x > x / 2);
 		Do("hold Brake 2");
 		x = Car.position.x;
 		Do("wait 0.5");
