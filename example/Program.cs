@@ -118,8 +118,8 @@ Coin3|550,1|layer=8|box=1,1|trigger|CoinsManager|RotateAround|speed=90";
 	public static string Show()
 	{
 		var screen = "[" + Application.loadedLevelName + "]";
-		foreach (var name in new[] { "Interfete", "Interfata" })
-			if (GameObject.Find(name)) screen += "\n" + name + ":" + List(GameObject.Find(name).transform);
+		foreach (var root in new[] { "Interfete", "Interfata" }.Select(GameObject.Find).Where(r => r))
+			screen += "\n" + root.name + ":" + List(root.transform);
 		var car = GameObject.Find("BigFoot");
 		if (car) screen += "\nBigFoot " + car.transform.position + " timeScale " + Time.timeScale;
 		return screen;

@@ -97,7 +97,7 @@ namespace UnityEngine
 			var key = (b.GetType(), method);
 			if (!methods.TryGetValue(key, out var m))
 				methods[key] = m = key.Item1.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			m?.Invoke(b, args.Length == m.GetParameters().Length ? args : null);
+			m?.Invoke(b, args);
 		}
 	}
 
@@ -114,6 +114,8 @@ namespace UnityEngine
 			var built = new List<GameObject>();
 			var path = new List<Transform>();
 			var fields = new List<(Component, string, string)>();
+			var asm = typeof(Engine).Assembly;
+			Func<string, GameObject> find = n => built.First(o => o.name == n);
 			foreach (var line in text.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Trim() != ""))
 			{
 				int depth = line.Length - line.TrimStart('\t').Length;
@@ -134,18 +136,13 @@ namespace UnityEngine
 					else if (kv[0] == "tag") go.tag = kv[1];
 					else if (kv[0] == "layer") go.layer = int.Parse(kv[1]);
 					else if (kv.Length == 2) fields.Add((last, kv[0], kv[1]));
-					else if (char.IsUpper(token[0]))
-					{
-						var asm = typeof(Engine).Assembly;
-						last = go.AddComponent(asm.GetType(token) ?? asm.GetType("UnityEngine." + token));
-					}
+					else if (char.IsUpper(token[0])) last = go.AddComponent(asm.GetType(token) ?? asm.GetType("UnityEngine." + token));
 					else go.transform.localPosition = Vector(token);
 				}
 			}
 			foreach (var (component, name, value) in fields)
 			{
 				var field = component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				Func<string, GameObject> find = n => built.First(o => o.name == n);
 				var t = field.FieldType;
 				field.SetValue(component,
 					t == typeof(GameObject) ? find(value)

@@ -16,8 +16,12 @@ namespace UnityEngine
 		Vector3 min => transform.position + center - size * 0.5f;
 		Vector3 max => transform.position + center + size * 0.5f;
 
-		internal bool Overlaps(Collider o) =>
-			min.x <= o.max.x && o.min.x <= max.x && min.y <= o.max.y && o.min.y <= max.y && min.z <= o.max.z && o.min.z <= max.z;
+		internal bool Overlaps(Collider o)
+		{
+			Vector3 low = min, high = max, otherLow = o.min, otherHigh = o.max;
+			return low.x <= otherHigh.x && otherLow.x <= high.x && low.y <= otherHigh.y && otherLow.y <= high.y
+				&& low.z <= otherHigh.z && otherLow.z <= high.z;
+		}
 
 		/// <summary>The fraction of the way from a to b where the segment enters the box, or infinity.</summary>
 		internal float Enter(Vector3 a, Vector3 b)
