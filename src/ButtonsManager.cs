@@ -160,8 +160,8 @@ public class ButtonsManager : MonoBehaviour {
 			{
 				LevelManager2.nivelCurent = i;
 				Application.LoadLevel("Level");
+				GameObject.Find("Sounds").GetComponent<SoundManager>().AddFxSound("ButtonClick",1,false);
 			}
-			GameObject.Find("Sounds").GetComponent<SoundManager>().AddFxSound("ButtonClick",1,false);			
 		}
 		
 		// Pause Screen

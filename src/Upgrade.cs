@@ -58,7 +58,7 @@ public class Upgrade : MonoBehaviour {
 
 		Price.SetActive (true);
 
-		if (GeneralScript.totalCoinsForSpent > PriceText[money]) {
+		if (GeneralScript.totalCoinsForSpent >= PriceText[money]) {
 			buy_btn.SetActive(true);
 		}
 

@@ -57,10 +57,11 @@ public class GameTests
 		Do("click Next");
 		Assert.False(Shown("TitleScreen(Clone)"));
 		Assert.Equal("100000 $", Text("CoinsTotal"));
+		Assert.Single(console.ToString().Split('\n'), line => line.StartsWith("[sound] ButtonClick"));
 	}
 
 	[Fact]
-	public void UpgradeCategory_ShowsLevelPriceAndBuyOnlyAboveThePrice()
+	public void UpgradeCategory_ShowsLevelPriceAndBuyOnlyWhenAffordable()
 	{
 		Do("click Next", "click Engine_btn");
 		Assert.True(Shown("Motor1") && Shown("Buy_btn"));
@@ -68,7 +69,7 @@ public class GameTests
 		Do("click Break_btn");
 		Assert.True(Shown("Frana1") && !Shown("Motor1"));
 		Assert.Equal("5000 $", Price());
-		GeneralScript.totalCoinsForSpent = 3000;
+		GeneralScript.totalCoinsForSpent = 2999;
 		Do("click Suspension_btn");
 		Assert.True(Shown("Suspensie1") && !Shown("Buy_btn"));
 		Assert.Equal("3000 $", Price());
