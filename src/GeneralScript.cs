@@ -40,7 +40,7 @@ public class GeneralScript : MonoBehaviour {
 	TextMesh coinsText;
 	
 	void Start () {
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Screen.fullScreen = true;
 		cookies = GameObject.Find("GeneralScript").GetComponent<Cookies>();
 		maincamera = GameObject.Find("Main Camera");

@@ -44,7 +44,7 @@ public class LevelManager2 : MonoBehaviour {
 	
 	void Start ()
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		AdmobAd.Instance().DestroyBannerAd ();
 		AdmobAd.Instance().LoadInterstitialAd (true);
 		cookies = GameObject.Find("LevelManager").GetComponent<Cookies>();
