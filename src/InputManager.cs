@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class InputManager : MonoBehaviour
 {
-    private static float accelerate = 1;
     private static float tiltAmount = 1;
+    private static float accelerate = 1;
     private static bool fire = false;
     
     private Vehicle2D _vehicle;
@@ -65,10 +65,10 @@ public class InputManager : MonoBehaviour
 	  if(Input.acceleration.x > 0.15f)
 	  {
 		  print ("tilt forward");
-	        vehicle.SetTilt(accelerate);
+	        vehicle.SetTilt(tiltAmount);
 	  }else if(Input.acceleration.x < -0.15f){
 		  print ("tilt backward");
-			vehicle.SetTilt(-accelerate);
+			vehicle.SetTilt(-tiltAmount);
 		}
 	}
 	
@@ -78,12 +78,12 @@ public class InputManager : MonoBehaviour
 		if(hit.collider.name == "Accelerate")
 		{
 			print ("accelerate");
-			vehicle.SetTorque(tiltAmount);
+			vehicle.SetTorque(accelerate);
 		}
 		if(hit.collider.name == "Brake")
 		{
 			print ("brake");
-			vehicle.SetTorque(-tiltAmount);
+			vehicle.SetTorque(-accelerate);
 		}
 	}
 }
