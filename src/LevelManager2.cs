@@ -39,7 +39,7 @@ public class LevelManager2 : MonoBehaviour {
 	GameObject distantaText;
 	
 	ButtonsManager buttonsManager;
-	TerrainDisplayer terrainDislplayer;
+	TerrainDisplayer terrainDisplayer;
 	Cookies cookies;
 	
 	void Start ()
@@ -51,7 +51,7 @@ public class LevelManager2 : MonoBehaviour {
 		// Saves on entry, so menu purchases are on disk before play.
 		cookies.SaveGame();
 		
-		terrainDislplayer = GameObject.Find("Endless 2D Terrain").GetComponent<TerrainDisplayer>();
+		terrainDisplayer = GameObject.Find("Endless 2D Terrain").GetComponent<TerrainDisplayer>();
 		
 		EndGameColliders = GameObject.Find("CheckEndGame");
 		
@@ -122,7 +122,7 @@ public class LevelManager2 : MonoBehaviour {
 		{
 			Endless2DTerrain.TerrainManager.genereazafinish = false;
 			GameObject go = Instantiate(Resources.Load("Finish")) as GameObject;
-				Vector3 temp = terrainDislplayer.PrefabManager.FindLocationAlongTerrain(distantaLevel[nivelCurent]);
+				Vector3 temp = terrainDisplayer.PrefabManager.FindLocationAlongTerrain(distantaLevel[nivelCurent]);
 				temp.z = 2.3f;
 			temp.y += 2.5f;
 			go.transform.position = temp;
